@@ -1,0 +1,72 @@
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+using Newtonsoft.Json;
+
+namespace MelnoVio.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Kliroseis : ContentPage
+    {
+
+        public List<Example> dtt;
+        
+        public Kliroseis()
+        {
+            InitializeComponent();
+            getKliroseis("1");
+        }
+
+
+        private async void getKliroseis(String code)
+        {
+            String returnValue = "";
+            returnValue = "https://lottery.example/nornenix-lucky/services/kliroseis.ashx?code=" + code;
+
+            try
+            {
+                using (var client = new HttpClient())
+                {
+                    try
+                    {
+                        using (var response = await client.GetAsync(returnValue))
+                        {
+                            if (response.IsSuccessStatusCode)
+                            {
+                                dtt = JsonConvert.DeserializeObject<List<Example>>(await response.Content.ReadAsStringAsync());
+                                lstView.ItemsSource = dtt;
+                            }
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                      
+                    }
+
+
+                }
+
+            }
+            catch (Exception ex)
+            {
+                await DisplayAlert("Error", ex.Message, "OK");
+            }
+
+
+
+        }
+
+        public class Example
+        {
+            public Double Ticket { get; set; }
+            public String Created { get; set; }
+            public String Name { get; set; }
+            public String Gift { get; set; }
+        }
+
+    }
+}

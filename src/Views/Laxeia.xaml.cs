@@ -1,0 +1,104 @@
+using MelnoVio.ViewModels;
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.Net.Http;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace MelnoVio.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class Laxeia : ContentPage
+    {
+        /// <summary>
+        /// Property names must match the JSON keys from getreds.ashx. The counts stay strings and
+        /// are shown exactly as received.
+        /// </summary>
+        public class Expires
+        {
+            public string Reds { get; set; }
+            public string Yellows { get; set; }
+        }
+        public List<Example> dtt;
+        public Expires expire { get; private set; }
+        public Laxeia()
+        {
+            InitializeComponent();
+            // Both loads start here without being awaited, so the page shows first and each label
+            // or list fills in whenever its own response arrives, in either order.
+            getLaxeia(GlobalData.UserCode);
+            getReds(GlobalData.UserCode);
+        }
+        private async void getReds(string code)
+        {
+            string URL = "";
+            // The code is appended to the query string without encoding.
+            URL = "https://lottery-service.example/services/getreds.ashx?code=" + code;
+            try
+            {
+                using (var cliento = new HttpClient())
+                {
+                    // Request and parse failures are caught here and ignored, so the tiles keep
+                    // their empty text and no alert appears. A non-success status also leaves them
+                    // unchanged.
+                    try
+                    {
+                        var responseo = await cliento.GetAsync(URL);
+                        if (responseo.IsSuccessStatusCode)
+                        {
+                            var exp = PipeConvert.DeSerializable<Expires>(await responseo.Content.ReadAsStringAsync());
+                            lblReds.Text = exp.Reds + " λήγουν άμεσα";
+                            lblYellows.Text = exp.Yellows + " λήγουν σύντομα";
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
+            catch (Exception er)
+            {
+                await DisplayAlert("Error", er.Message, "OK");
+            }
+        }
+        private async void getLaxeia(string code)
+        {
+            string URL = "";
+            URL = "https://lottery-service.example/services/laxeia.ashx?code=" + code;
+            try
+            {
+                using (var clients = new HttpClient())
+                {
+                    try
+                    {
+                        var responses = await clients.GetAsync(URL);
+                        if (responses.IsSuccessStatusCode)
+                        {
+                            dtt = JsonConvert.DeserializeObject<List<Example>>(await responses.Content.ReadAsStringAsync());
+                            lstView.ItemsSource = dtt;
+
+                            // The total comes from GlobalData.CountLaxeia, not from the number of
+                            // items in dtt.
+                            lblCountLaxeia.Text = "Σύνολο λαχείων: " + GlobalData.CountLaxeia;
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
+            catch (Exception er)
+            {
+                await DisplayAlert("Error", er.Message, "OK");
+            }
+        }
+        public class Example
+        {
+            /// <summary>
+            /// The list's item template binds to this property by name.
+            /// </summary>
+            public string Ticket { get; set; }
+        }
+    }
+}
