@@ -23,7 +23,7 @@ namespace MelnoVio.ViewModels
             }
         }
 
-        public ICommand RegisterCommand
+        public virtual ICommand RegisterCommand
         {
             get
             {

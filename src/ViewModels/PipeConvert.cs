@@ -26,3 +26,17 @@ namespace MelnoVio.ViewModels
         }
     }
 }
+
+namespace MelnoVio.ViewModels
+{
+    public static class TypeExtensions
+    {
+        /// <summary>
+        /// A value type's default instance, else null.
+        /// </summary>
+        public static object GetDefault(this Type type)
+        {
+            return type.IsValueType ? Activator.CreateInstance(type) : null;
+        }
+    }
+}
