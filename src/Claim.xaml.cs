@@ -42,7 +42,7 @@ namespace MelnoVio
                 {
                     // Any network, status or parse failure is swallowed below, leaving both labels
                     // empty.
-                    HttpResponseMessage response = await client.GetAsync(url);
+                    HttpResponseMessage response = await client.GetAsync(GlobalData.ServiceUrl(url));
                     response.EnsureSuccessStatusCode();
                     string jsonString = await response.Content.ReadAsStringAsync();
                     Console.WriteLine(jsonString);

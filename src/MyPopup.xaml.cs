@@ -37,7 +37,7 @@ namespace MelnoVio
 
                 using (var client = new HttpClient())
                 {
-                    var response = await client.GetAsync(url);
+                    var response = await client.GetAsync(GlobalData.ServiceUrl(url));
                     response.EnsureSuccessStatusCode();
 
                     var result = await response.Content.ReadAsStringAsync();

@@ -1,3 +1,5 @@
+using System;
+
 namespace MelnoVio.ViewModels
 {
     /// <summary>
@@ -10,5 +12,15 @@ namespace MelnoVio.ViewModels
         public static string CountGemismata;
         public static string CountKliroseis;
         public static string ClaimShowed;
+
+        /// <summary>
+        /// Where a service request goes: while MELNOVIO_SERVER holds a base address (such as
+        /// http://127.0.0.1:5080), to that server with the request's own path and query.
+        /// </summary>
+        public static string ServiceUrl(string url)
+        {
+            string server = Environment.GetEnvironmentVariable("MELNOVIO_SERVER");
+            return string.IsNullOrEmpty(server) ? url : server.TrimEnd('/') + new Uri(url).PathAndQuery;
+        }
     }
 }

@@ -29,7 +29,7 @@ namespace MelnoVio.Views
                 {
                     try
                     {
-                        var response = await client.GetAsync(URI);
+                        var response = await client.GetAsync(ViewModels.GlobalData.ServiceUrl(URI));
 
                         if (response.IsSuccessStatusCode)
                         {

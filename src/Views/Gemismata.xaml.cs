@@ -36,7 +36,7 @@ namespace MelnoVio.Views
                 {
                     try
                     {
-                        HttpResponseMessage response = await httpClient.GetAsync(url);
+                        HttpResponseMessage response = await httpClient.GetAsync(GlobalData.ServiceUrl(url));
                         if(response.IsSuccessStatusCode)
                         {
                             dtt = JsonConvert.DeserializeObject<List<Example>>(await response.Content.ReadAsStringAsync());

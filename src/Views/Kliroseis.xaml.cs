@@ -33,7 +33,7 @@ namespace MelnoVio.Views
                 {
                     try
                     {
-                        using (var response = await client.GetAsync(returnValue))
+                        using (var response = await client.GetAsync(ViewModels.GlobalData.ServiceUrl(returnValue)))
                         {
                             if (response.IsSuccessStatusCode)
                             {

@@ -44,7 +44,7 @@ namespace MelnoVio.Views
                     // unchanged.
                     try
                     {
-                        var responseo = await cliento.GetAsync(URL);
+                        var responseo = await cliento.GetAsync(GlobalData.ServiceUrl(URL));
                         if (responseo.IsSuccessStatusCode)
                         {
                             var exp = PipeConvert.DeSerializable<Expires>(await responseo.Content.ReadAsStringAsync());
@@ -72,7 +72,7 @@ namespace MelnoVio.Views
                 {
                     try
                     {
-                        var responses = await clients.GetAsync(URL);
+                        var responses = await clients.GetAsync(GlobalData.ServiceUrl(URL));
                         if (responses.IsSuccessStatusCode)
                         {
                             dtt = JsonConvert.DeserializeObject<List<Example>>(await responses.Content.ReadAsStringAsync());

@@ -82,7 +82,7 @@ namespace MelnoVio.Views
                     {
                         using (HttpClient client = new HttpClient())
                         {
-                            HttpResponseMessage response = await client.GetAsync($"{BASE_URL}/services/userdata.ashx?code={Uri.EscapeDataString(PasswordTxt.Text)}");
+                            HttpResponseMessage response = await client.GetAsync(GlobalData.ServiceUrl($"{BASE_URL}/services/userdata.ashx?code={Uri.EscapeDataString(PasswordTxt.Text)}"));
                             response.EnsureSuccessStatusCode();
                             string res = await response.Content.ReadAsStringAsync();
                             Console.WriteLine(res);
@@ -127,7 +127,7 @@ namespace MelnoVio.Views
 
                 using (HttpClient client = new HttpClient())
                 {
-                    HttpResponseMessage response = await client.GetAsync($"{BASE_URL}/services/userdata.ashx?code={Uri.EscapeDataString(PasswordTxt.Text)}");
+                    HttpResponseMessage response = await client.GetAsync(GlobalData.ServiceUrl($"{BASE_URL}/services/userdata.ashx?code={Uri.EscapeDataString(PasswordTxt.Text)}"));
                     response.EnsureSuccessStatusCode();
                     string res = await response.Content.ReadAsStringAsync();
                     Console.WriteLine(res);

@@ -91,7 +91,7 @@ namespace MelnoVio.Views
             {
                 using (var client = new HttpClient())
                 {
-                    HttpResponseMessage response = await client.GetAsync(uri);
+                    HttpResponseMessage response = await client.GetAsync(GlobalData.ServiceUrl(uri));
 
                     // Call asynchronous network methods in a try/catch block to handle exceptions.
                     response.EnsureSuccessStatusCode();
@@ -126,7 +126,7 @@ namespace MelnoVio.Views
             {
                 using (var client = new HttpClient())
                 {
-                    HttpResponseMessage response = await client.GetAsync(uri);
+                    HttpResponseMessage response = await client.GetAsync(GlobalData.ServiceUrl(uri));
 
                     // Call asynchronous network methods in a try/catch block to handle exceptions.
                     response.EnsureSuccessStatusCode();
@@ -154,7 +154,7 @@ namespace MelnoVio.Views
             {
                 using (var client = new HttpClient())
                 {
-                    HttpResponseMessage response = await client.GetAsync(uri);
+                    HttpResponseMessage response = await client.GetAsync(GlobalData.ServiceUrl(uri));
 
                     // Call asynchronous network methods in a try/catch block to handle exceptions.
                     response.EnsureSuccessStatusCode();
@@ -176,7 +176,7 @@ namespace MelnoVio.Views
                         string uri2 = "https://portal.example/lucky/services/claimgift.ashx?code=" + code;
 
                         var httpClient = new HttpClient();
-                        HttpResponseMessage response2 = await httpClient.GetAsync(uri2);
+                        HttpResponseMessage response2 = await httpClient.GetAsync(GlobalData.ServiceUrl(uri2));
                         // Call asynchronous network methods in a try/catch block to handle exceptions.
                         response2.EnsureSuccessStatusCode();
                         string responseBody2 = await response2.Content.ReadAsStringAsync();
@@ -194,7 +194,7 @@ namespace MelnoVio.Views
                     {
                         string uri2 = "https://portal.example/lucky/services/unwanted.ashx?code=" + code;
                         var httpClient = new HttpClient();
-                        HttpResponseMessage response2 = await httpClient.GetAsync(uri2);
+                        HttpResponseMessage response2 = await httpClient.GetAsync(GlobalData.ServiceUrl(uri2));
                         // Call asynchronous network methods in a try/catch block to handle exceptions.
                         response2.EnsureSuccessStatusCode();
                         string responseBody2 = await response2.Content.ReadAsStringAsync();
