@@ -15,6 +15,8 @@ namespace MelnoVio.Tests
         {
             string main = string.Join(Environment.NewLine, "Γιώργος Νικολάου", "Id:1002", "Λαχεία", "4", "Γεμίσματα", "3", "Κληρώσεις", "2");
             SignIn("1002", main);
+            phone.Run("show");
+            Assert.StartsWith("== MainPage", phone.Screen());
         }
 
         [Fact]
