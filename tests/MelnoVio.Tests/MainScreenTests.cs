@@ -19,27 +19,16 @@ namespace MelnoVio.Tests
             Do("tap News", "open: https://portal.example/lucky/news.aspx");
         }
 
-        [Fact]
-        public void APrizeTakenDeletesTheTickets()
+        [Theory]
+        [InlineData("Θα το πάρω", "0")]
+        [InlineData("Δεν το θέλω", "3")]
+        public void APrizeTakenOrDeclinedIsNotOfferedAgain(string answer, string ticketsLeft)
         {
             Start(data => data["News"] = null);
             SignIn("1001", prize);
-            Do("tap Θα το πάρω", "alert: Success: Η επιλογή σας καταχωρήθηκε");
+            Do("tap " + answer, "alert: Success: Η επιλογή σας καταχωρήθηκε");
             Do("show", "== LoginPage");
-            string again = Do("tap Εισοδος", "Λαχεία" + Environment.NewLine + "0");
-            phone.Run("show");
-            Assert.StartsWith("== MainPage", phone.Screen());
-            Assert.DoesNotContain("== Claim", again);
-        }
-
-        [Fact]
-        public void APrizeDeclinedKeepsTheTickets()
-        {
-            Start(data => data["News"] = null);
-            SignIn("1001", prize);
-            Do("tap Δεν το θέλω", "alert: Success: Η επιλογή σας καταχωρήθηκε");
-            Do("show", "== LoginPage");
-            string again = Do("tap Εισοδος", "Λαχεία" + Environment.NewLine + "3");
+            string again = Do("tap Εισοδος", "Λαχεία" + Environment.NewLine + ticketsLeft);
             phone.Run("show");
             Assert.StartsWith("== MainPage", phone.Screen());
             Assert.DoesNotContain("== Claim", again);

@@ -36,6 +36,7 @@ namespace MelnoVio.Tests
             string file = Path.GetTempFileName();
             File.WriteAllText(file, data.ToJsonString());
             server = Server.Server.Start("http://127.0.0.1:0", file);
+            File.Delete(file);
             Environment.SetEnvironmentVariable("MELNOVIO_SERVER", server.Urls.First());
             Console.SetOut(output);
             phone = new Phone.Phone();
