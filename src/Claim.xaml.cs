@@ -34,7 +34,7 @@ namespace MelnoVio
         private async void getDetails2(string code)
         {
             string url = "";
-            url = "https://lucky.example/services/claims.ashx?code=" + code;
+            url = "https://lucky.example/services/claims.ashx?code=" + Uri.EscapeDataString(code);
 
             try
             {

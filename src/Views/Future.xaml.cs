@@ -39,6 +39,7 @@ namespace MelnoVio.Views
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
 
                 }

@@ -29,7 +29,7 @@ namespace MelnoVio.Views
         private async void getGemismata(string code)
         {
             var url = "";
-            url = "https://api.example/loyalty/services/gemismata.ashx?code=" + code;
+            url = "https://api.example/loyalty/services/gemismata.ashx?code=" + Uri.EscapeDataString(code);
             try
             {
                 using (var httpClient = new HttpClient())

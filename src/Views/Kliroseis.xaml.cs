@@ -44,7 +44,7 @@ namespace MelnoVio.Views
                     }
                     catch (Exception ex)
                     {
-                      
+                        throw;
                     }
 
 

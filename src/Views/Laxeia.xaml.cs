@@ -33,15 +33,13 @@ namespace MelnoVio.Views
         private async void getReds(string code)
         {
             string URL = "";
-            // The code is appended to the query string without encoding.
-            URL = "https://lottery-service.example/services/getreds.ashx?code=" + code;
+            URL = "https://lottery-service.example/services/getreds.ashx?code=" + Uri.EscapeDataString(code);
             try
             {
                 using (var cliento = new HttpClient())
                 {
-                    // Request and parse failures are caught here and ignored, so the tiles keep
-                    // their empty text and no alert appears. A non-success status also leaves them
-                    // unchanged.
+                    // Request and parse failures are passed on to the alert below. A non-success
+                    // status leaves the tiles unchanged.
                     try
                     {
                         var responseo = await cliento.GetAsync(GlobalData.ServiceUrl(URL));
@@ -54,6 +52,7 @@ namespace MelnoVio.Views
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
             }
@@ -65,7 +64,7 @@ namespace MelnoVio.Views
         private async void getLaxeia(string code)
         {
             string URL = "";
-            URL = "https://lottery-service.example/services/laxeia.ashx?code=" + code;
+            URL = "https://lottery-service.example/services/laxeia.ashx?code=" + Uri.EscapeDataString(code);
             try
             {
                 using (var clients = new HttpClient())
@@ -85,6 +84,7 @@ namespace MelnoVio.Views
                     }
                     catch (Exception)
                     {
+                        throw;
                     }
                 }
             }

@@ -86,7 +86,7 @@ namespace MelnoVio.Views
         async void getDetails(string code)
         {
             string uri = "";
-            uri = "https://portal.example/lucky/services/customers.ashx?code=" + code;
+            uri = "https://portal.example/lucky/services/customers.ashx?code=" + Uri.EscapeDataString(code);
             try
             {
                 using (var client = new HttpClient())
@@ -149,7 +149,7 @@ namespace MelnoVio.Views
         async void getLucky(string code)
         {
             string uri = "";
-            uri = "https://portal.example/lucky/services/claims.ashx?code=" + code;
+            uri = "https://portal.example/lucky/services/claims.ashx?code=" + Uri.EscapeDataString(code);
             try
             {
                 using (var client = new HttpClient())
@@ -173,9 +173,9 @@ namespace MelnoVio.Views
                     var popup = await Navigation.ShowPopupAsync(new Claim());
                     if (popup == "Yes")
                     {
-                        string uri2 = "https://portal.example/lucky/services/claimgift.ashx?code=" + code;
+                        string uri2 = "https://portal.example/lucky/services/claimgift.ashx?code=" + Uri.EscapeDataString(code);
 
-                        var httpClient = new HttpClient();
+                        var httpClient = client;
                         HttpResponseMessage response2 = await httpClient.GetAsync(GlobalData.ServiceUrl(uri2));
                         // Call asynchronous network methods in a try/catch block to handle exceptions.
                         response2.EnsureSuccessStatusCode();
@@ -192,8 +192,8 @@ namespace MelnoVio.Views
                     }
                     else
                     {
-                        string uri2 = "https://portal.example/lucky/services/unwanted.ashx?code=" + code;
-                        var httpClient = new HttpClient();
+                        string uri2 = "https://portal.example/lucky/services/unwanted.ashx?code=" + Uri.EscapeDataString(code);
+                        var httpClient = client;
                         HttpResponseMessage response2 = await httpClient.GetAsync(GlobalData.ServiceUrl(uri2));
                         // Call asynchronous network methods in a try/catch block to handle exceptions.
                         response2.EnsureSuccessStatusCode();
@@ -214,8 +214,9 @@ namespace MelnoVio.Views
                 }
 
             }
-            catch (Exception)
+            catch (Exception exx)
             {
+                await DisplayAlert("Error", exx.Message, "OK");
             }
         }
     }

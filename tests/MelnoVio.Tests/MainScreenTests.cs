@@ -44,6 +44,15 @@ namespace MelnoVio.Tests
         }
 
         [Fact]
+        public void AnAnswerThatCannotBeSentIsAnError()
+        {
+            Start(data => data["News"] = null);
+            SignIn("1001", prize);
+            StopServer();
+            Do("tap Θα το πάρω", "alert: Error: Connection refused");
+        }
+
+        [Fact]
         public void NewsShowsAfterSigningIn()
         {
             Start();

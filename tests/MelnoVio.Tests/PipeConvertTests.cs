@@ -17,9 +17,9 @@ namespace MelnoVio.Tests
 
             var user = PipeConvert.DeSerializable<User>("Name:Άννα|Code:|Phone:|Expire:2027-01-31");
             Assert.Null(user.Code);
-            Assert.Equal(0, user.Phone);
+            Assert.Null(user.Phone);
             Assert.Equal(new DateTime(2027, 1, 31), user.Expire);
-            Assert.Equal(6900000001f, PipeConvert.DeSerializable<User>("Phone:6900000001").Phone);
+            Assert.Equal("6900000001", PipeConvert.DeSerializable<User>("Phone:6900000001").Phone);
         }
     }
 }
