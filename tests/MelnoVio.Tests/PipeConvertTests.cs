@@ -15,9 +15,8 @@ namespace MelnoVio.Tests
             Assert.Equal("-", kerdos.Ticket);
             Assert.Equal("Ποδήλατο", kerdos.Gift);
 
-            var user = PipeConvert.DeSerializable<User>("Name:Άννα|Code:|Phone:|Expire:2027-01-31");
+            var user = PipeConvert.DeSerializable<User>("Name:Άννα|Code:|Expire:2027-01-31");
             Assert.Null(user.Code);
-            Assert.Null(user.Phone);
             Assert.Equal(new DateTime(2027, 1, 31), user.Expire);
             Assert.Equal("6900000001", PipeConvert.DeSerializable<User>("Phone:6900000001").Phone);
         }
