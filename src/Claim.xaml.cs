@@ -22,7 +22,7 @@ namespace MelnoVio
             InitializeComponent();
             // Not awaited: the popup appears at once with empty labels, which fill in when the
             // response arrives.
-            getDetails2(GlobalData.UserCode);
+            getDetails(GlobalData.UserCode);
         }
 
         private void Button_Clicked(object sender, EventArgs e)
@@ -31,7 +31,7 @@ namespace MelnoVio
             this.Dismiss("Yes");
         }
 
-        private async void getDetails2(string code)
+        private async void getDetails(string code)
         {
             string url = "";
             url = "https://lucky.example/services/claims.ashx?code=" + Uri.EscapeDataString(code);

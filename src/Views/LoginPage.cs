@@ -16,7 +16,7 @@ namespace MelnoVio.Views
     {
         public const string BASE_URL = "https://members.example/draws";
 
-        public ICommand FingerprintCommand2 => new Command(FingerprintAuth2);
+        public ICommand FingerprintCommand => new Command(FingerprintAuth);
 
         public LoginPage()
         {
@@ -39,7 +39,7 @@ namespace MelnoVio.Views
                 code = Preferences.Get("pass", "");
                 if (!string.IsNullOrEmpty(code))
                 {
-                    SaveUserName("pass", code);
+                    SaveCode("pass", code);
                 }
             }
             if (string.IsNullOrEmpty(PasswordTxt.Text))
@@ -48,7 +48,7 @@ namespace MelnoVio.Views
             }
         }
 
-        private async void SaveUserName(string key, string value)
+        private async void SaveCode(string key, string value)
         {
             try
             {
@@ -63,7 +63,7 @@ namespace MelnoVio.Views
 
         public User User { get; private set; }
 
-        public async void FingerprintAuth2()
+        public async void FingerprintAuth()
         {
             var isAvailable = await CrossFingerprint.Current.IsAvailableAsync(true);
             if (isAvailable)
@@ -91,7 +91,7 @@ namespace MelnoVio.Views
 
                         if (User.Code != null)
                         {
-                            SaveUserName("pass", PasswordTxt.Text);
+                            SaveCode("pass", PasswordTxt.Text);
                             GlobalData.UserCode = PasswordTxt.Text;
                             await Navigation.PushAsync(new MainPage());
                         }
@@ -135,7 +135,7 @@ namespace MelnoVio.Views
                 }
                 if (User.Code != null)
                 {
-                    SaveUserName("pass", PasswordTxt.Text);
+                    SaveCode("pass", PasswordTxt.Text);
                     GlobalData.UserCode = PasswordTxt.Text;
                     activity.IsEnabled = false;
                     activity.IsRunning = false;
