@@ -12,7 +12,7 @@ namespace MelnoVio.Views
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class Future : ContentPage
     {
-        public List<Example> dtt;
+        public List<Example> items;
         public Future()
         {
             InitializeComponent();
@@ -33,8 +33,8 @@ namespace MelnoVio.Views
 
                         if (response.IsSuccessStatusCode)
                         {
-                            dtt = JsonConvert.DeserializeObject<List<Example>>(await response.Content.ReadAsStringAsync());
-                            lstView.ItemsSource = dtt;
+                            items = JsonConvert.DeserializeObject<List<Example>>(await response.Content.ReadAsStringAsync());
+                            lstView.ItemsSource = items;
                         }
                     }
                     catch (Exception)

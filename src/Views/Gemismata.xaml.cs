@@ -19,7 +19,7 @@ namespace MelnoVio.Views
             public string Tickets { get; set; }
         }
 
-        public List<Example> dtt;
+        public List<Example> items;
         public Gemismata()
         {
             InitializeComponent();
@@ -39,8 +39,8 @@ namespace MelnoVio.Views
                         HttpResponseMessage response = await httpClient.GetAsync(GlobalData.ServiceUrl(url));
                         if(response.IsSuccessStatusCode)
                         {
-                            dtt = JsonConvert.DeserializeObject<List<Example>>(await response.Content.ReadAsStringAsync());
-                            lstView.ItemsSource = dtt;
+                            items = JsonConvert.DeserializeObject<List<Example>>(await response.Content.ReadAsStringAsync());
+                            lstView.ItemsSource = items;
                             lblCountGemismata.Text = "Σύνολο γεμισμάτων: " + GlobalData.CountGemismata;
                         }
                     }catch(Exception)

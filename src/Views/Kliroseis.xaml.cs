@@ -13,7 +13,7 @@ namespace MelnoVio.Views
     public partial class Kliroseis : ContentPage
     {
 
-        public List<Example> dtt;
+        public List<Example> items;
         
         public Kliroseis()
         {
@@ -24,8 +24,8 @@ namespace MelnoVio.Views
 
         private async void getKliroseis(String code)
         {
-            String returnValue = "";
-            returnValue = "https://lottery.example/nornenix-lucky/services/kliroseis.ashx?code=" + code;
+            String url = "";
+            url = "https://lottery.example/nornenix-lucky/services/kliroseis.ashx?code=" + code;
 
             try
             {
@@ -33,16 +33,16 @@ namespace MelnoVio.Views
                 {
                     try
                     {
-                        using (var response = await client.GetAsync(ViewModels.GlobalData.ServiceUrl(returnValue)))
+                        using (var response = await client.GetAsync(ViewModels.GlobalData.ServiceUrl(url)))
                         {
                             if (response.IsSuccessStatusCode)
                             {
-                                dtt = JsonConvert.DeserializeObject<List<Example>>(await response.Content.ReadAsStringAsync());
-                                lstView.ItemsSource = dtt;
+                                items = JsonConvert.DeserializeObject<List<Example>>(await response.Content.ReadAsStringAsync());
+                                lstView.ItemsSource = items;
                             }
                         }
                     }
-                    catch (Exception ex)
+                    catch (Exception)
                     {
                         throw;
                     }

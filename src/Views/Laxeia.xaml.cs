@@ -20,7 +20,7 @@ namespace MelnoVio.Views
             public string Reds { get; set; }
             public string Yellows { get; set; }
         }
-        public List<Example> dtt;
+        public List<Example> items;
         public Expires expire { get; private set; }
         public Laxeia()
         {
@@ -36,16 +36,16 @@ namespace MelnoVio.Views
             URL = "https://lottery-service.example/services/getreds.ashx?code=" + Uri.EscapeDataString(code);
             try
             {
-                using (var cliento = new HttpClient())
+                using (var client = new HttpClient())
                 {
                     // Request and parse failures are passed on to the alert below. A non-success
                     // status leaves the tiles unchanged.
                     try
                     {
-                        var responseo = await cliento.GetAsync(GlobalData.ServiceUrl(URL));
-                        if (responseo.IsSuccessStatusCode)
+                        var response = await client.GetAsync(GlobalData.ServiceUrl(URL));
+                        if (response.IsSuccessStatusCode)
                         {
-                            var exp = PipeConvert.DeSerializable<Expires>(await responseo.Content.ReadAsStringAsync());
+                            var exp = PipeConvert.DeSerializable<Expires>(await response.Content.ReadAsStringAsync());
                             lblReds.Text = exp.Reds + " λήγουν άμεσα";
                             lblYellows.Text = exp.Yellows + " λήγουν σύντομα";
                         }
@@ -67,18 +67,18 @@ namespace MelnoVio.Views
             URL = "https://lottery-service.example/services/laxeia.ashx?code=" + Uri.EscapeDataString(code);
             try
             {
-                using (var clients = new HttpClient())
+                using (var client = new HttpClient())
                 {
                     try
                     {
-                        var responses = await clients.GetAsync(GlobalData.ServiceUrl(URL));
-                        if (responses.IsSuccessStatusCode)
+                        var response = await client.GetAsync(GlobalData.ServiceUrl(URL));
+                        if (response.IsSuccessStatusCode)
                         {
-                            dtt = JsonConvert.DeserializeObject<List<Example>>(await responses.Content.ReadAsStringAsync());
-                            lstView.ItemsSource = dtt;
+                            items = JsonConvert.DeserializeObject<List<Example>>(await response.Content.ReadAsStringAsync());
+                            lstView.ItemsSource = items;
 
                             // The total comes from GlobalData.CountLaxeia, not from the number of
-                            // items in dtt.
+                            // items listed.
                             lblCountLaxeia.Text = "Σύνολο λαχείων: " + GlobalData.CountLaxeia;
                         }
                     }
