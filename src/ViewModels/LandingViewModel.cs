@@ -18,7 +18,7 @@ namespace MelnoVio.ViewModels
                 // awaited.
                 return new Command(() =>
                 {
-                    ((NavigableElement)Application.Current.MainPage).Navigation.PushAsync(((Page)new LoginPage()));
+                    Application.Current.MainPage.Navigation.PushAsync(new LoginPage());
                 });
             }
         }
@@ -29,7 +29,7 @@ namespace MelnoVio.ViewModels
             {
                 return new Command(() =>
                 {
-                    ((NavigableElement)Application.Current.MainPage).Navigation.PushAsync(((Page)new RegisterPage()));
+                    Application.Current.MainPage.Navigation.PushAsync(new RegisterPage());
                 });
             }
         }

@@ -175,8 +175,7 @@ namespace MelnoVio.Views
                     {
                         string uri2 = "https://portal.example/lucky/services/claimgift.ashx?code=" + Uri.EscapeDataString(code);
 
-                        var httpClient = client;
-                        HttpResponseMessage response2 = await httpClient.GetAsync(GlobalData.ServiceUrl(uri2));
+                        HttpResponseMessage response2 = await client.GetAsync(GlobalData.ServiceUrl(uri2));
                         // Call asynchronous network methods in a try/catch block to handle exceptions.
                         response2.EnsureSuccessStatusCode();
                         string responseBody2 = await response2.Content.ReadAsStringAsync();
@@ -193,8 +192,7 @@ namespace MelnoVio.Views
                     else
                     {
                         string uri2 = "https://portal.example/lucky/services/unwanted.ashx?code=" + Uri.EscapeDataString(code);
-                        var httpClient = client;
-                        HttpResponseMessage response2 = await httpClient.GetAsync(GlobalData.ServiceUrl(uri2));
+                        HttpResponseMessage response2 = await client.GetAsync(GlobalData.ServiceUrl(uri2));
                         // Call asynchronous network methods in a try/catch block to handle exceptions.
                         response2.EnsureSuccessStatusCode();
                         string responseBody2 = await response2.Content.ReadAsStringAsync();
