@@ -46,7 +46,7 @@ namespace MelnoVio
                     response.EnsureSuccessStatusCode();
                     string jsonString = await response.Content.ReadAsStringAsync();
                     Console.WriteLine(jsonString);
-                    MainPage.Kerdos w = PipeConvert.DeSerializable<MainPage.Kerdos>(jsonString);
+                    MainPage.Kerdos w = PipeConvert.Deserialize<MainPage.Kerdos>(jsonString);
                     lblPost.Text = "Στην κλήρωση της " + w.mDate + " κερδίσατε το δώρο ";
                     lblGift.Text = w.Gift;
                 }

@@ -43,7 +43,7 @@ namespace MelnoVio
                     var result = await response.Content.ReadAsStringAsync();
                     System.Console.WriteLine(result);
                     // The body must be JSON matching MainPage.News.
-                    MainPage.News news = PipeConvert.DeSerializable<MainPage.News>(result);
+                    MainPage.News news = PipeConvert.Deserialize<MainPage.News>(result);
                     lblPost.Text = news.Post;
                     lblTitle.Text = news.Title;
                 }

@@ -9,7 +9,7 @@ namespace MelnoVio.ViewModels
         /// <summary>
         /// Builds a T from "Key:value|Key:value"; keys must match property names case-sensitively.
         /// </summary>
-        public static T DeSerializable<T>(string str)
+        public static T Deserialize<T>(string str)
         {
             string[] props = str.Split('|');
             T outp = Activator.CreateInstance<T>();

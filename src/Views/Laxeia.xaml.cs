@@ -45,7 +45,7 @@ namespace MelnoVio.Views
                         var response = await client.GetAsync(GlobalData.ServiceUrl(URL));
                         if (response.IsSuccessStatusCode)
                         {
-                            var exp = PipeConvert.DeSerializable<Expires>(await response.Content.ReadAsStringAsync());
+                            var exp = PipeConvert.Deserialize<Expires>(await response.Content.ReadAsStringAsync());
                             lblReds.Text = exp.Reds + " λήγουν άμεσα";
                             lblYellows.Text = exp.Yellows + " λήγουν σύντομα";
                         }

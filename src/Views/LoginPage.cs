@@ -86,7 +86,7 @@ namespace MelnoVio.Views
                             response.EnsureSuccessStatusCode();
                             string res = await response.Content.ReadAsStringAsync();
                             Console.WriteLine(res);
-                            User = PipeConvert.DeSerializable<User>(res);
+                            User = PipeConvert.Deserialize<User>(res);
                         }
 
                         if (User.Code != null)
@@ -131,7 +131,7 @@ namespace MelnoVio.Views
                     response.EnsureSuccessStatusCode();
                     string res = await response.Content.ReadAsStringAsync();
                     Console.WriteLine(res);
-                    User = PipeConvert.DeSerializable<User>(res);
+                    User = PipeConvert.Deserialize<User>(res);
                 }
                 if (User.Code != null)
                 {

@@ -98,7 +98,7 @@ namespace MelnoVio.Views
                     string responseBody = await response.Content.ReadAsStringAsync();
                     Console.WriteLine(responseBody);
 
-                    Customer Data = PipeConvert.DeSerializable<Customer>(responseBody);
+                    Customer Data = PipeConvert.Deserialize<Customer>(responseBody);
 
                      lblGemismata.Text = Data.Gemismata;
                      lblKliroseis.Text = Data.Kliroseis;
@@ -133,7 +133,7 @@ namespace MelnoVio.Views
                     string responseBody = await response.Content.ReadAsStringAsync();
                     Console.WriteLine(responseBody);
 
-                    News Data = PipeConvert.DeSerializable<News>(responseBody);
+                    News Data = PipeConvert.Deserialize<News>(responseBody);
                     if (Data.Title != "")
                     {
                         Navigation.ShowPopup(new MyPopup());
@@ -161,7 +161,7 @@ namespace MelnoVio.Views
                     string responseBody = await response.Content.ReadAsStringAsync();
                     Console.WriteLine(responseBody);
 
-                    Kerdos Data = PipeConvert.DeSerializable<Kerdos>(responseBody);
+                    Kerdos Data = PipeConvert.Deserialize<Kerdos>(responseBody);
                     if (Data.Ticket == "-")
                     {
                         getNews();
